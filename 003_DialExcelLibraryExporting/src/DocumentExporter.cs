@@ -10,7 +10,7 @@ namespace Dial.ExcelLibrary.Exporting
                            ExcelLibraryModel excelLibraryModel)
         {
             // If the folder is missing, nothing is saved and no error is raised.
-            if (Directory.Exists(Path.GetDirectoryName(filepath)))
+            if (Directory.Exists(Path.GetDirectoryName(Path.GetFullPath(filepath))))
             {
                 excelLibraryModel.SpreadsheetDocument.SaveAs(filepath).Close();
             }
