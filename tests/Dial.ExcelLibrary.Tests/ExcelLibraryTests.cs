@@ -107,7 +107,7 @@ namespace Dial.ExcelLibrary.Tests
         }
 
         [Fact]
-        public void WorksheetIterator_ReadsOnlyTheFirstSheet()
+        public void WorksheetIterator_StartsDoneOnAnEmptySheet_AndReadsOnlyTheFirstSheet()
         {
             var empty = new WorksheetIterator(Open(new string[0]), new RowOperator(), true);
             Assert.True(empty.IsDone());
