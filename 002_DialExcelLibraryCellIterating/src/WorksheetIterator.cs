@@ -14,6 +14,9 @@ namespace Dial.ExcelLibrary.CellIterating
     /// </remarks>
     public class WorksheetIterator : IIterator
     {
+        /// <summary>The digits that end a cell reference, after its column letters.</summary>
+        private static readonly char[] Digits = "0123456789".ToCharArray();
+
         /// <summary>Holds all the cell references from all rows.</summary>
         private readonly string[] _cellReferences;
 
@@ -48,7 +51,10 @@ namespace Dial.ExcelLibrary.CellIterating
 
             _cellReferences = rowWiseIteration
                 ? cellReferences.ToArray()
-                : cellReferences.OrderBy(x => x, StringComparer.Ordinal).ToArray();
+                : cellReferences.OrderBy(x => x?.TrimEnd(Digits).Length)
+                    .ThenBy(x => x?.TrimEnd(Digits), StringComparer.Ordinal)
+                    .ThenBy(x => x?.Length)
+                    .ThenBy(x => x, StringComparer.Ordinal).ToArray();
 
             _cellReferencesLength = _cellReferences.Length;
 

@@ -96,7 +96,7 @@ namespace Dial.ExcelLibrary.Tests
         {
             var model = Open(new[] { "B1", "A1", "A2", "A10" });
             Assert.Equal("B1 A1 A2 A10", Addresses(model));
-            Assert.Equal("A1 A10 A2 B1", Addresses(model, false));
+            Assert.Equal("A1 A2 A10 B1", Addresses(model, false));
 
             var iterator = new WorksheetIterator(model, new RowOperator(), true);
             for (var i = 0; i < 4; i++) iterator.MoveNext();
