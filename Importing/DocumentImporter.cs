@@ -8,11 +8,11 @@ namespace Dial.ExcelLibrary.Importing
 {
     public class DocumentImporter : IDocumentImporter
     {
-        private readonly ISpreadsheetCreator _emptySpreadsheetDocument;
+        private readonly ISpreadsheetCreator _spreadsheetCreator;
 
         public DocumentImporter(ISpreadsheetCreator spreadsheetCreator)
         {
-            _emptySpreadsheetDocument = spreadsheetCreator;
+            _spreadsheetCreator = spreadsheetCreator;
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Dial.ExcelLibrary.Importing
             {
                 //Load an empty shared string table, because if it's the first time a cell is populated with text it needs to be saved,
                 //hence the share string table needs to be able to be edited
-                _emptySpreadsheetDocument.AddStringTablePart(excelLibraryModel.SpreadsheetDocument);
+                _spreadsheetCreator.AddStringTablePart(excelLibraryModel.SpreadsheetDocument);
             }
         }
     }
