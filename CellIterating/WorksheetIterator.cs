@@ -44,9 +44,9 @@ namespace Dial.ExcelLibrary.CellIterating
             var cellReferences = new List<string>();
             // The addresses are copied once here, so later changes to the worksheet are not seen
             // until a new iterator is built.
-            foreach (var row in rowOperator.FetchRows(excelLibraryModel).Select(x => x).ToArray())
+            foreach (var row in rowOperator.FetchRows(excelLibraryModel))
             {
-                foreach (var cell in row.Descendants<Cell>().ToArray()) cellReferences.Add(cell.CellReference);
+                foreach (var cell in row.Descendants<Cell>()) cellReferences.Add(cell.CellReference);
             }
 
             _cellReferences = rowWiseIteration
